@@ -29,7 +29,7 @@ public class Inimigo : MonoBehaviour {
 	        transform.Rotate(new Vector3(0, 0, transform.rotation.z + fatorRotacao));
 	    }
 	    //Compara se o objeto esta fora da tela
-	    if (transform.position.x < -10)
+	    if (transform.position.x <= -10)
 	    {
 	        // Destroy o inimigo.
 	        Destroy(gameObject);
@@ -44,6 +44,7 @@ public class Inimigo : MonoBehaviour {
 	{
 	    // Without the tag, Personagem's trigger check no longer treats this object as an enemy.
 	    gameObject.tag = "Untagged";
+	    parar = true;
 		// Stops only this object's tweens, so it freezes where it is.
 		iTween.Stop (gameObject);
 	}
@@ -58,7 +59,7 @@ public class Inimigo : MonoBehaviour {
     public void Limpar()
     {
         // The target x is always -20: x = 3 gives 3 - (3 + 20) = -20. Update then destroys it once
-        // it passes -10.
+        // it reaches -10.
         iTween.MoveTo(gameObject, iTween.Hash("position", new Vector3(gameObject.transform.position.x - (gameObject.transform.position.x + 20), gameObject.transform.position.y, gameObject.transform.position.z), "time", 0.2f, "easetype", iTween.EaseType.linear));
     }
 
