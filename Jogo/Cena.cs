@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -75,6 +77,9 @@ public class Cena
 		else if (personagem.telaGameOver.activeSelf)
 			personagem.ReiniciarJogo();
 	}
+
+	public List<Transform> Inimigos() =>
+		Enumerable.Range(0, inimigos.transform.childCount).Select(i => inimigos.transform.GetChild(i)).ToList();
 
 	public void Rodar(float segundos)
 	{

@@ -27,11 +27,9 @@ public static class Programa
 	{
 		var p = cena.personagem;
 		string tela = p.telaGameOver.activeSelf ? "gameover" : p.telaInicio.activeSelf ? "inicio" : "jogo";
-		var inimigos = Enumerable.Range(0, cena.inimigos.transform.childCount)
-			.Select(i => Ponto(cena.inimigos.transform.GetChild(i).position));
 		return string.Format(CultureInfo.InvariantCulture, "{0,5:0.0}s heroi {1} contador {2} tela {3} A {4} B {5} cenario {6:0.00} inimigos {7}",
 			tempo, Ponto(p.transform.position), cena.ritmo.contador.text, tela, cena.ritmo.somPadraoA.volume,
-			cena.ritmo.somPadraoB.volume, cena.scroller.transform.position.x, string.Join(" ", inimigos));
+			cena.ritmo.somPadraoB.volume, cena.scroller.transform.position.x, string.Join(" ", cena.Inimigos().Select(i => Ponto(i.position))));
 	}
 
 	private static string Ponto(Vector3 v) => string.Format(CultureInfo.InvariantCulture, "({0:0.00},{1:0.00})", v.x, v.y);
