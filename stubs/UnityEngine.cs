@@ -42,7 +42,7 @@ namespace UnityEngine
 		}
 
 		public static T FindObjectOfType<T>() where T : Object =>
-			Engine.scene.Where(o => o.alive && o.activeSelf).SelectMany(o => o.components).OfType<T>().FirstOrDefault();
+			Engine.Active().SelectMany(o => o.components).OfType<T>().FirstOrDefault();
 
 		// The stand-in never loads another scene.
 		public static void DontDestroyOnLoad(Object target) { }
@@ -303,7 +303,7 @@ namespace UnityEngine
 			pending.RemoveAll(p => p.obj.destroyed);
 		}
 
-		private static List<GameObject> Active() => scene.Where(o => o.alive && o.activeSelf).ToList();
+		internal static List<GameObject> Active() => scene.Where(o => o.alive && o.activeSelf).ToList();
 
 		private static void Trigger(Collider2D self, Collider2D other)
 		{
