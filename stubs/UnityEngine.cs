@@ -91,10 +91,16 @@ namespace UnityEngine
 		// Calls the method on every script of this object and of all its children.
 		public void BroadcastMessage(string methodName)
 		{
-			foreach (var script in gameObject.components.OfType<MonoBehaviour>().ToList())
-				script.Call(methodName);
+			Send(methodName);
 			foreach (var child in transform.children.ToList())
 				child.BroadcastMessage(methodName);
+		}
+
+		// Calls the method on every script of this object.
+		internal void Send(string methodName, params object[] args)
+		{
+			foreach (var script in gameObject.components.OfType<MonoBehaviour>().ToList())
+				if (script.alive) script.Call(methodName, args);
 		}
 
 		internal Component Copy() => (Component)MemberwiseClone();
@@ -293,8 +299,8 @@ namespace UnityEngine
 				}
 			foreach (var (a, b) in now.Where(pair => !touching.Contains(pair)).ToList())
 			{
-				Trigger(a, b);
-				Trigger(b, a);
+				a.Send("OnTriggerEnter2D", b);
+				b.Send("OnTriggerEnter2D", a);
 			}
 			touching = now;
 
@@ -304,12 +310,6 @@ namespace UnityEngine
 		}
 
 		internal static List<GameObject> Active() => scene.Where(o => o.alive && o.activeSelf).ToList();
-
-		private static void Trigger(Collider2D self, Collider2D other)
-		{
-			foreach (var script in self.gameObject.components.OfType<MonoBehaviour>().ToList())
-				if (script.alive) script.Call("OnTriggerEnter2D", other);
-		}
 
 		private static void DestroyNow(GameObject obj)
 		{
