@@ -26,7 +26,7 @@ public class Inimigo : MonoBehaviour {
 	    if (!parar)
 	    {
             //Cria o fator de rotação do inimigo
-	        transform.Rotate(new Vector3(0, 0, transform.rotation.z + fatorRotacao));
+	        transform.Rotate(new Vector3(0, 0, fatorRotacao));
 	    }
 	    //Compara se o objeto esta fora da tela
 	    if (transform.position.x <= -10)

@@ -64,6 +64,8 @@ public class Personagem : MonoBehaviour
     public void Reiniciar()
     {
         morreu = false;
+        // Kinematic again, or a hero restarted while still falling keeps falling.
+        rigidbody2D.isKinematic = true;
         transform.position = posicaoOriginal;
         // The ends are symmetric about the start: amplitude 2 at y 0 gives 2 and -2.
         vetorTopo = new Vector3(posicaoOriginal.x, posicaoOriginal.y + tipoTrajetoria[tipoAtual].x, posicaoOriginal.z);

@@ -162,7 +162,8 @@ public class JogoTestes
 	public void ReiniciarVarreOsInimigosParadosSemMatarOHeroi()
 	{
 		var cena = AteGameOver();
-		cena.Rodar(2f);
+		// Reinicia com o herói ainda caindo: ele volta ao lugar e não cai mais.
+		cena.Rodar(0.2f);
 		cena.Apertar('R');
 		cena.Rodar(0.5f);
 		// O inimigo que matou o herói estava na pista do meio e é varrido por cima dele, já sem a tag.
