@@ -154,21 +154,21 @@ public class SpawnerController : MonoBehaviour
             if (tempoUltimoSpawn > ondaAtual.PegarTempo(itemAtual))
             {
                 //INSTANCIAR A PARADA
-                GameObject enemyScript = Instantiate(enemyPrefab);
+                GameObject inimigo = Instantiate(enemyPrefab);
                 // Broadcasts reach only children, so enemyHierarquia decides which controller can
                 // stop and clear this enemy.
-                enemyScript.transform.parent = enemyHierarquia.transform;
+                inimigo.transform.parent = enemyHierarquia.transform;
                 if (ondaAtual.PegarPosicao(itemAtual) == Sequencia.POSICAO_CIMA)
                 {
-                    enemyScript.transform.position = posicaoCima;
+                    inimigo.transform.position = posicaoCima;
                 }
                 if (ondaAtual.PegarPosicao(itemAtual) == Sequencia.POSICAO_MEIO)
                 {
-                    enemyScript.transform.position = posicaoMeio;
+                    inimigo.transform.position = posicaoMeio;
                 }
                 if (ondaAtual.PegarPosicao(itemAtual) == Sequencia.POSICAO_BAIXO)
                 {
-                    enemyScript.transform.position = posicaoBaixo;
+                    inimigo.transform.position = posicaoBaixo;
                 }
                 
                 itemAtual++;
