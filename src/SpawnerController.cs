@@ -96,15 +96,15 @@ public class SpawnerController : MonoBehaviour
         primeiraOnda = new Sequencia();
         // Lanes are 0 top, 1 middle and 2 bottom. A first delay of 0 spawns on the wave's first
         // frame. This wave spans 3 s, and the next one 3.6 s, within the default 4 s bar.
-        primeiraOnda.Registrar(2, 0f);
-        primeiraOnda.Registrar(0, 1f);
-        primeiraOnda.Registrar(2, 1f);
-        primeiraOnda.Registrar(0, 1f);
+        primeiraOnda.Registrar(Sequencia.POSICAO_BAIXO, 0f);
+        primeiraOnda.Registrar(Sequencia.POSICAO_CIMA, 1f);
+        primeiraOnda.Registrar(Sequencia.POSICAO_BAIXO, 1f);
+        primeiraOnda.Registrar(Sequencia.POSICAO_CIMA, 1f);
         
         segundaOnda = new Sequencia();
-        segundaOnda.Registrar(1, 0f);
-        segundaOnda.Registrar(1, 1.8f);
-        segundaOnda.Registrar(1, 1.8f);
+        segundaOnda.Registrar(Sequencia.POSICAO_MEIO, 0f);
+        segundaOnda.Registrar(Sequencia.POSICAO_MEIO, 1.8f);
+        segundaOnda.Registrar(Sequencia.POSICAO_MEIO, 1.8f);
 
         // Nothing spawns until Reiniciar, which RitmoControle calls on the first Z or M press.
         podeSpawnar = false;
