@@ -39,11 +39,7 @@ public class SpawnerController : MonoBehaviour
             tempos.Add(tempoDelay);
         }
 
-        /// <summary>
-        /// Lanes are small ints returned as float, so the == checks against the constants are
-        /// exact.
-        /// </summary>
-        public float PegarPosicao(int i)
+        public int PegarPosicao(int i)
         {
             return posicoes[i];
         }
