@@ -33,12 +33,12 @@ public class TocarSom : MonoBehaviour {
 
         // The new object is named after the clip and placed at the given object's position. It
         // removes itself once playback ends.
-        GameObject inimigo = new GameObject(clip.name);
-        inimigo.transform.position = objeto.transform.position;
-        AudioSource audioSource =  inimigo.AddComponent<AudioSource>();
+        GameObject objetoSom = new GameObject(clip.name);
+        objetoSom.transform.position = objeto.transform.position;
+        AudioSource audioSource = objetoSom.AddComponent<AudioSource>();
         // Keeps the only playback the one started in this component's Start.
         audioSource.playOnAwake = false;
         audioSource.clip = clip;
-        TocarSom tocarSom = inimigo.AddComponent<TocarSom>();
+        objetoSom.AddComponent<TocarSom>();
     }
 }
