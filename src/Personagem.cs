@@ -93,12 +93,11 @@ public class Personagem : MonoBehaviour
         {
             if (estaMovendoPraCima)
             {
-                Vector3 posicao = transform.position;
                 //Sistema do destino que o personagem vai
-                if (posicao.y >= vetorTopo.y - 0.05f)
+                if (transform.position.y >= vetorTopo.y - 0.05f)
                 {
                     //Tween para mover pra X destino durante Y segundos com easing senoidal
-                    iTween.MoveTo(gameObject, iTween.Hash("position", new Vector3(vetorFundo.x, vetorFundo.y, vetorFundo.z), "time", tipoTrajetoria[tipoAtual].y, "easetype", iTween.EaseType.easeInOutSine));
+                    iTween.MoveTo(gameObject, iTween.Hash("position", vetorFundo, "time", tipoTrajetoria[tipoAtual].y, "easetype", iTween.EaseType.easeInOutSine));
                     estaMovendoPraCima = false;
                     // A deferred top change is applied only now. While heading up, changing
                     // vetorTopo would move the arrival threshold away from where the running tween
@@ -112,11 +111,10 @@ public class Personagem : MonoBehaviour
             }
             else
             {
-                Vector3 posicao = transform.position;
-                if (posicao.y <= vetorFundo.y + 0.05f)
+                if (transform.position.y <= vetorFundo.y + 0.05f)
                 {
                     //Tween para mover pra X destino durante Y segundos com easing senoidal
-                    iTween.MoveTo(gameObject, iTween.Hash("position", new Vector3(vetorTopo.x, vetorTopo.y, vetorTopo.z), "time", tipoTrajetoria[tipoAtual].y, "easetype", iTween.EaseType.easeInOutSine));
+                    iTween.MoveTo(gameObject, iTween.Hash("position", vetorTopo, "time", tipoTrajetoria[tipoAtual].y, "easetype", iTween.EaseType.easeInOutSine));
                     estaMovendoPraCima = true;
                     if (atualizarSenoideFundo)
                     {
@@ -129,8 +127,7 @@ public class Personagem : MonoBehaviour
         else
         {
             // Chão e puxando o player com tanta força que consegue sair da camera
-            Vector3 posicao = transform.position;
-            if (posicao.y < -10)
+            if (transform.position.y < -10)
             {
                 transform.position = new Vector3(transform.position.x, -10, transform.position.z);
                 // Kinematic stops gravity, so the body stays clamped at y -10.
@@ -164,7 +161,7 @@ public class Personagem : MonoBehaviour
         {
             vetorFundo = new Vector3(posicaoOriginal.x, posicaoOriginal.y - tipoTrajetoria[tipo].x, posicaoOriginal.z);
             vetorTopo = new Vector3(posicaoOriginal.x, posicaoOriginal.y + tipoTrajetoria[tipo].x, posicaoOriginal.z);
-            iTween.MoveTo(gameObject, iTween.Hash("position", new Vector3(vetorTopo.x, vetorTopo.y, vetorTopo.z), "time", tipoTrajetoria[tipoAtual].y, "easetype", iTween.EaseType.easeInOutSine));
+            iTween.MoveTo(gameObject, iTween.Hash("position", vetorTopo, "time", tipoTrajetoria[tipoAtual].y, "easetype", iTween.EaseType.easeInOutSine));
             estaMovendoPraCima = true;
         }
     }
