@@ -91,7 +91,7 @@ public class RitmoControle : MonoBehaviour {
 					}
 				}
 				// Presses in the first tolerancia seconds of a bar take effect at once.
-				if (temporizador < 0 + tolerancia) {
+				if (temporizador < tolerancia) {
 					if (Input.GetKeyDown (KeyCode.Z)) {
 						Personagem.Instance.mudarTrajetoria (0);
 						somPadraoA.volume = 1f;
